@@ -1,0 +1,28 @@
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// The clock that timed resources run by: GameResourcesTime, in Unix seconds, goes up by one each second
+/// once it is set.
+/// </summary>
+public class ResourcesTime : MonoBehaviour
+{
+    public long GameResourcesTime;
+
+    void Start()
+    {
+        StartCoroutine(Tick());
+    }
+
+    IEnumerator Tick()
+    {
+        while (true)
+        {
+            yield return new WaitForSeconds(1f);
+            if (GameResourcesTime > 0)
+            {
+                GameResourcesTime = GameResourcesTime + 1;
+            }
+        }
+    }
+}
