@@ -674,12 +674,11 @@ public static class FightConsts {
 						// Lowest-HP targeting always picks exactly one target, overwriting any
 						// kill count parsed from the code.
 						s.kill = 1;
-						List<GameObject> sortHero = other.OrderBy(hero => hero.GetComponent<Hero>().HP).ToList();
+						// Highest HP first, since the pick below takes actArr from the end.
+						List<GameObject> sortHero = other.OrderByDescending(hero => hero.GetComponent<Hero>().HP).ToList();
 						for (int k = 0; k<sortHero.Count;k++){
-							// sortHero only sets the loop count; the targets are read from other,
-							// which stays ordered by Activity.
-							int hp =other[k].GetComponent<Hero>().HP;
-							actArr.Add(other[k].GetComponent<Hero>().Activity);
+							int hp =sortHero[k].GetComponent<Hero>().HP;
+							actArr.Add(sortHero[k].GetComponent<Hero>().Activity);
 						}
 					} else {
 						for(int m = 0;m<other.Count;m++){
@@ -1012,7 +1011,7 @@ public static class FightConsts {
 				// example, 100 with CritDamage 50 gives 100 + 100 = 200.
 				if (UnityEngine.Random.Range (0, 100) <= att.Crit [1]) {
 					selfPerformDec.isCrit = true;
-					Skillr.hurtActivity [aaaa] += (int)(Skillr.hurtActivity[aaaa] * (0.5 + att.CritDamage[1]/100));
+					Skillr.hurtActivity [aaaa] += (int)(Skillr.hurtActivity[aaaa] * (0.5 + att.CritDamage[1]/100.0));
 				}
 				int miss = UnityEngine.Random.Range(0,100);
 				// The hit lands when a 0..99 roll exceeds target miss minus attacker hit and the
