@@ -9,7 +9,7 @@ using UnityEngine;
 
 /// <summary>
 /// Starts the game as the host does, on an empty save folder, runs its first frame, and destroys it at
-/// the end.
+/// the end with its save folder.
 /// </summary>
 public abstract class GameTest : IDisposable
 {
@@ -44,5 +44,6 @@ public abstract class GameTest : IDisposable
     public void Dispose()
     {
         UnityEngine.Object.Destroy(game.gameObject);
+        Directory.Delete(Application.persistentDataPath, true);
     }
 }
