@@ -8,7 +8,7 @@ using UnityEngine;
 
 /// <summary>
 /// The player's save database: a new one is filled from Resources/Data/idlesHero.sql. It holds the rows of
-/// its tables, read again after each change so that they always match the tables.
+/// its tables; a change reads its table again, so that the held rows always match the tables.
 /// </summary>
 public class Create : MonoBehaviour
 {
@@ -38,7 +38,10 @@ public class Create : MonoBehaviour
             TextAsset sql = Resources.Load("Data/idlesHero", typeof(TextAsset)) as TextAsset;
             connection.Execute(sql.text);
         }
-        LoadSQL();
+        foreach (string table in new[] { "College", "achievement", "SevenActivity", "equipment", "HeroesPieces", "SureHeroesPieces" })
+        {
+            LoadSQL(table);
+        }
     }
 
     /// <summary>
@@ -55,17 +58,35 @@ public class Create : MonoBehaviour
         }
         parameters.Add("where", whereValue);
         connection.Execute("UPDATE " + table + " SET " + string.Join(", ", sets) + " WHERE " + whereColumn + " " + op + " @where", parameters);
-        LoadSQL();
+        LoadSQL(table);
     }
 
-    void LoadSQL()
+    /// <summary>
+    /// Reads the held rows of one table again.
+    /// </summary>
+    void LoadSQL(string table)
     {
-        SQLCollege = connection.Query<SQLCollegeArgs>("SELECT ID, lv FROM College").ToDictionary(row => row.id);
-        SQLAchi = connection.Query<SQLAchiArgs>("SELECT ID, num FROM achievement ORDER BY ID").ToList();
-        SQLSevenActivity = connection.Query<SQLSevenActivity>("SELECT ID, StudySkill FROM SevenActivity").ToDictionary(row => row.id);
-        SQLequipment = LoadMapNum("equipment");
-        SQLHeroesPieces = LoadMapNum("HeroesPieces");
-        SQLSureHeroesPieces = LoadMapNum("SureHeroesPieces");
+        switch (table)
+        {
+            case "College":
+                SQLCollege = connection.Query<SQLCollegeArgs>("SELECT ID, lv FROM College").ToDictionary(row => row.id);
+                break;
+            case "achievement":
+                SQLAchi = connection.Query<SQLAchiArgs>("SELECT ID, num FROM achievement ORDER BY ID").ToList();
+                break;
+            case "SevenActivity":
+                SQLSevenActivity = connection.Query<SQLSevenActivity>("SELECT ID, StudySkill FROM SevenActivity").ToDictionary(row => row.id);
+                break;
+            case "equipment":
+                SQLequipment = LoadMapNum(table);
+                break;
+            case "HeroesPieces":
+                SQLHeroesPieces = LoadMapNum(table);
+                break;
+            case "SureHeroesPieces":
+                SQLSureHeroesPieces = LoadMapNum(table);
+                break;
+        }
     }
 
     Dictionary<int, SQLMapNumArgs> LoadMapNum(string table)
