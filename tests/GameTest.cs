@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Net;
 using Dapper;
 using Microsoft.Data.Sqlite;
 using UnityEngine;
@@ -17,17 +18,20 @@ public abstract class GameTest : IDisposable
 
     protected GameTest()
     {
+        // The time request goes through this machine, where nothing answers, so it fails at once and
+        // the clock takes the local time; a slow request would otherwise finish in a later test.
+        WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:1");
         Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString());
         game = new GameObject("Game").AddComponent<Game>();
         EngineHost.RunFrame();
     }
 
     /// <summary>
-    /// Runs frames until the time request, made off the main thread, has set the clock.
+    /// Runs frames until the time request, made off the main thread, has set both clocks.
     /// </summary>
     protected void WaitForClock()
     {
-        for (int i = 0; i < 600 && game.ResourcesTime.GameResourcesTime == 0; i++)
+        for (int i = 0; i < 600 && (game.SysTime == 0 || game.ResourcesTime.GameResourcesTime == 0); i++)
         {
             EngineHost.RunFrame();
         }
