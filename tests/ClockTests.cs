@@ -9,7 +9,9 @@ public class ClockTests : GameTest
     {
         WaitForClock();
         long now = Saver.GetNowTime();
-        Assert.InRange(game.SysTime, now - 2, now);
+        // The worker's write and the restarted tick's first step come in either order, so the clock
+        // may be one second ahead.
+        Assert.InRange(game.SysTime, now - 2, now + 1);
         CollegeInfo info = game.StaticData.CollegeInfo[1];
         int lv = game.Create.SQLCollege[1].lv;
         int achievement = game.Create.SQLAchi[9].num;
@@ -65,7 +67,7 @@ public class ClockTests : GameTest
             EngineHost.RunFrame();
         }
         long now = Saver.GetNowTime();
-        Assert.InRange(game.SysTime, now - 2, now);
+        Assert.InRange(game.SysTime, now - 2, now + 1);
         long sysTime = game.SysTime;
         EngineHost.RunFor(2);
         Assert.Equal(sysTime + 2, game.SysTime);
