@@ -506,6 +506,9 @@ public static class FightConsts {
 			// Heroes are ordered by Activity so that First() calls and target lists follow
 			// position order.
 			all = all2.OrderBy(hero => hero.GetComponent<Hero>().Activity).ToList();
+		} else {
+			// Without a hero list the attacker alone stands in it, so its effects on itself resolve.
+			all = new List<GameObject> { att.gameObject };
 		}
 		Skillr.state = new List<stateBuff> ();
 		Dictionary<bool,List<int>> hurtId = new Dictionary<bool, List<int>> ();
@@ -618,7 +621,7 @@ public static class FightConsts {
 							// Rows are taken relative to each side's base: subtracting 0 or 6
 							// gives 0 to 2 for the front row and above 2 for the back row, for
 							// example Activity 8 gives 2, which counts as front.
-							int jNum = other[m].GetComponent<Hero>().Activity<6?0:6;
+							int jNum = other[m].GetComponent<Hero>().Activity<7?0:6;
 
 							if(other[m].GetComponent<Hero>().Activity - jNum <=2){
 								//所有前排的位置都在这个集合
@@ -631,7 +634,7 @@ public static class FightConsts {
 						if(actArr.Count == 0){
 							s.kill = 4;
 							for(int m = 0;m<other.Count;m++){
-								int jNum = other[m].GetComponent<Hero>().Activity<6?0:6;
+								int jNum = other[m].GetComponent<Hero>().Activity<7?0:6;
 								if (other[m].GetComponent<Hero>().Activity - jNum > 2) {
 									actArr.Add (other [m].GetComponent<Hero> ().Activity);
 								}
@@ -640,7 +643,7 @@ public static class FightConsts {
 					} else if (s.back) {
 						for(int m = 0;m<other.Count;m++){
 
-							int jNum = other[m].GetComponent<Hero>().Activity<6?0:6;
+							int jNum = other[m].GetComponent<Hero>().Activity<7?0:6;
 							if (other[m].GetComponent<Hero>().Activity - jNum > 2) {
 								//所有后排的位置都在这个集合
 								actArr.Add(other[m].GetComponent<Hero>().Activity);
@@ -651,7 +654,7 @@ public static class FightConsts {
 						if(actArr.Count == 0){
 							s.kill = 2;
 							for(int m = 0;m<other.Count;m++){
-								int jNum = other[m].GetComponent<Hero>().Activity<6?0:6;
+								int jNum = other[m].GetComponent<Hero>().Activity<7?0:6;
 								if (other[m].GetComponent<Hero>().Activity - jNum <=2) {
 									actArr.Add (other [m].GetComponent<Hero> ().Activity);
 								}
@@ -780,7 +783,7 @@ public static class FightConsts {
 
 					if (s.type != null) {
 						for (int t = 0; t < hurtId[s.myself].Count; t++) {
-							int j  = all.First(hero => hero.GetComponent<Hero>().Activity == hurtId[s.myself][t]).GetComponent<Hero>().Activity<6?0:6;
+							int j  = all.First(hero => hero.GetComponent<Hero>().Activity == hurtId[s.myself][t]).GetComponent<Hero>().Activity<7?0:6;
 							// The checks below skip a target whose kind, row, camp or recorded
 							// miss does not match what the effect requires.
 							if (s.appointKind != 0 && all.First(hero => hero.GetComponent<Hero>().Activity == hurtId[s.myself][t]).GetComponent<Hero>().m_kind != s.appointKind) {
@@ -832,9 +835,9 @@ public static class FightConsts {
 										// Percent-based effects scale the current stat value at
 										// index 1 of the array; for example, a base of 200 with
 										// num 30 gives 60. Integer division truncates.
-										state.damage = selectValue (s.type.Split('_')[0],att,null)[0]*s.num [s.type]/100;
+										state.damage = selectValue (s.type.Split('_')[0],att,null)[1]*s.num [s.type]/100;
 									}else{
-										state.damage = selectValue (s.type.Split('_')[0],all.First(hero => hero.GetComponent<Hero>().Activity == hurtId[s.myself][t]).GetComponent<Hero>(),null)[0]*s.num [s.type]/100;	
+										state.damage = selectValue (s.type.Split('_')[0],all.First(hero => hero.GetComponent<Hero>().Activity == hurtId[s.myself][t]).GetComponent<Hero>(),null)[1]*s.num [s.type]/100;	
 									}
 								} 
 								//状态持续的数值
@@ -846,9 +849,9 @@ public static class FightConsts {
 								//对敌方的增益百分比
 								if (!s.isBaseAdd) {
 									if(s.myself){
-										state.damage = -selectValue (s.type.Split('_')[0],att,null)[0]*s.num [s.type]/100;
+										state.damage = -selectValue (s.type.Split('_')[0],att,null)[1]*s.num [s.type]/100;
 									}else{
-										state.damage = -selectValue (s.type.Split('_')[0],all.First(hero => hero.GetComponent<Hero>().Activity == hurtId[s.myself][t]).GetComponent<Hero>(),null)[0]*s.num [s.type]/100;	
+										state.damage = -selectValue (s.type.Split('_')[0],all.First(hero => hero.GetComponent<Hero>().Activity == hurtId[s.myself][t]).GetComponent<Hero>(),null)[1]*s.num [s.type]/100;	
 									}
 								} else {
 									state.damage = -s.num [s.type] ;
@@ -856,7 +859,7 @@ public static class FightConsts {
 								break;
 							case "*":
 								//针对敌方或自己的状态叠加量，暂时用在反弹,可以对自己使用持续伤血的单位状态，例如毒伤
-								state.damage = selectValue (s.type.Split('_')[0],att,null)[0]*s.num [s.type]/100;
+								state.damage = selectValue (s.type.Split('_')[0],att,null)[1]*s.num [s.type]/100;
 								break;
 							}
 							Skillr.state.Add (state);
@@ -885,7 +888,7 @@ public static class FightConsts {
 
 		// Without a hero list only the state buffs are returned; no damage, healing or energy is
 		// resolved.
-		if (all == null) {
+		if (all2 == null) {
 			return Skillr;
 		}
 

@@ -80,6 +80,19 @@ public class FightTests
 
         Hero[] backRowOnly = { NewHero(7, 0), NewHero(8, 0), NewHero(10, 400) };
         Assert.Equal(new[] { 10 }, Cast("A=100&AC", att, backRowOnly).hurtActivity.Keys);
+
+        // Position 6 stands in the first side's back row.
+        Assert.Equal(new[] { 6 }, Cast("A=100&AD&R=1", NewHero(7, 1000), NewHero(1, 500), NewHero(6, 500)).hurtActivity.Keys);
+    }
+
+    [Fact]
+    public void SelfEffectWithoutAHeroListTakesAPercentOfTheCurrentStat()
+    {
+        Hero att = NewHero(1, 1000);
+        att.Health = new[] { 0, 200 };
+        Dictionary<string, AllSkill[]> skills = new Dictionary<string, AllSkill[]> { { "skill", FightConsts.groupSkill("II=30") } };
+        stateBuff state = Assert.Single(FightConsts.skillSet("skill", att, null, skills).state);
+        Assert.Equal(new object[] { 1, "d", 60 }, new object[] { state.activity, state.type, state.damage });
     }
 
     [Fact]
