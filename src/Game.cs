@@ -194,9 +194,12 @@ public class Game : ApplicationBase<Game>
         while (true)
         {
             // The clock advances only after LoadTime has set it; until then it stays 0.
-            if (SysTime > 0)
+            lock (ResourcesTime)
             {
-                SysTime = SysTime + 1;
+                if (SysTime > 0)
+                {
+                    SysTime = SysTime + 1;
+                }
             }
             UpdateCollege();
             GeneralActivity();
@@ -378,8 +381,12 @@ public class Game : ApplicationBase<Game>
                 {
                     time = Saver.GetNowTime();
                 }
-                SysTime = time;
-                Singleton<Game>.Instance.ResourcesTime.GameResourcesTime = SysTime;
+                // The clocks are also written by the one-second ticks on the main thread.
+                lock (Singleton<Game>.Instance.ResourcesTime)
+                {
+                    SysTime = time;
+                    Singleton<Game>.Instance.ResourcesTime.GameResourcesTime = SysTime;
+                }
             });
         }
 

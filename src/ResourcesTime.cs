@@ -19,9 +19,13 @@ public class ResourcesTime : MonoBehaviour
         while (true)
         {
             yield return new WaitForSeconds(1f);
-            if (GameResourcesTime > 0)
+            // LoadTime sets the clock from a worker thread under the same lock.
+            lock (this)
             {
-                GameResourcesTime = GameResourcesTime + 1;
+                if (GameResourcesTime > 0)
+                {
+                    GameResourcesTime = GameResourcesTime + 1;
+                }
             }
         }
     }
