@@ -27,7 +27,7 @@ public class AllSkill
     public bool selfDeadBomb;
     public int appointHp;
     public bool underAttack;
-    public bool cirtHurted;
+    public bool critHurted;
     public bool attmiss;
     public bool hpHighEnergy;
     public int appointRound;

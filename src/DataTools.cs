@@ -15,7 +15,7 @@ public static class DataTools
     /// <summary>
     /// The translation of the key; an unknown key gives the key.
     /// </summary>
-    public static string GetLangAge(string key)
+    public static string GetLanguage(string key)
     {
         if (language == null)
         {

@@ -32,20 +32,20 @@ public static class FightConsts {
 	public const string NoMiss = "N";	//必中
 	public const string AddSelfHit = "O";	//提高自身命中率
 	public const string AddSelfMiss = "P";	//提高自身闪避率
-	public const string ReduceDnemyMiss = "Q";	//降低对方闪避率
+	public const string ReduceEnemyMiss = "Q";	//降低对方闪避率
 	public const string RandomNum = "R";	//概率施放技能
 	public const string AppointKind = "S";	//指定技能目标类型
 	public const string AdditionalDamage = "T";	//额外伤害
 	public const string AddSelfControl = "U";	//提高自身控制概率
 	public const string AddSelfDamageReduction = "V";	//降低自身伤害
 	public const string AddSelfEnergy = "W";	//提高/降低自身能量
-	public const string CirtHurted = "X";	//伤害目标为暴击后的目标
+	public const string CritHurted = "X";	//伤害目标为暴击后的目标
 	public const string Loop = "Y";	//施放回合数
 	public const string Vertigo = "Z";	//眩晕
 	public const string Frozen = "AA";	//冰冻
 	public const string Petrifaction = "BB";	//石化
 	public const string Silent = "CC";	//沉默
-	public const string EnermyDeadAddSelf = "DD";	//目标死亡增加自身血量
+	public const string EnemyDeadAddSelf = "DD";	//目标死亡增加自身血量
 	public const string SelfDeadAddSelf = "EE";	//自身死亡增加自身血量
 	public const string SelfDeadBomb = "FF";	//自身死亡对敌方攻击
 	public const string SelfDeadAdd = "GG";	//自身死亡增加自身属性
@@ -58,7 +58,7 @@ public static class FightConsts {
 	public const string AppointRoundAdd = "TT";	//自己释放技能超过x个回合
 	public const string DelaySign = "UU";	//下回合施放
 	public const string ReLifeHp = "VV";	//死亡回复生命值
-	public const string AddActiviDamage = "WW";	//增加指定位置伤害
+	public const string AddActivityDamage = "WW";	//增加指定位置伤害
 	public const string ReduceActivityDamage = "XX";	//减少指定位置伤害
 	public const string FirstAttCamp = "ZZ";	//优先攻击指定阵营
 	public const string FirstAttHp = "AB";	//优先攻击最少hp
@@ -99,7 +99,7 @@ public static class FightConsts {
 		{ReduceEnemyCrit,"b_Down"},
 		{ReduceEnemyDef,"f_Down"},
 		{ReduceEnemySpeed,"g_Down"},
-		{ReduceDnemyMiss,"i_Down"},
+		{ReduceEnemyMiss,"i_Down"},
 		{Vertigo,"n_Vertigo"},
 		{Frozen,"n_Frozen"},
 		{Petrifaction,"n_Petrifaction"},
@@ -155,7 +155,7 @@ public static class FightConsts {
 			bool enemyDeadAdd = false,myDeadAdd = false,selfDeadAdd = false,selfDeadBomb = false;
 			int appointHp = 0;
 			int appointRound = 0;
-			bool underAttack = false,cirtHurted = false,attmiss = false,hpHighEnergy = false;
+			bool underAttack = false,critHurted = false,attmiss = false,hpHighEnergy = false;
 			bool firstHp =false,frontadd=false,backadd=false,critAdd=false;
 			foreach (string key in skills[index].Keys) {
 				switch (key) {
@@ -180,7 +180,7 @@ public static class FightConsts {
 				case AppointKind:
 					hurtKind = skills [index][key];
 					break;
-				case EnermyDeadAddSelf:
+				case EnemyDeadAddSelf:
 					enemyDeadAdd = true;
 					break;
 				case SelfDeadAddSelf:
@@ -199,8 +199,8 @@ public static class FightConsts {
 				case UnderAttackAdd:
 					underAttack = true;
 					break;
-				case CirtHurted:
-					cirtHurted = true;
+				case CritHurted:
+					critHurted = true;
 					break;
 				case AttMissAdd:
 					attmiss = true;
@@ -248,7 +248,7 @@ public static class FightConsts {
 			allSkillGroup [index].selfDeadBomb = selfDeadBomb;
 			allSkillGroup [index].appointHp = appointHp;
 			allSkillGroup [index].underAttack = underAttack;
-			allSkillGroup [index].cirtHurted = cirtHurted;
+			allSkillGroup [index].critHurted = critHurted;
 			allSkillGroup [index].attmiss = attmiss;
 			allSkillGroup [index].hpHighEnergy = hpHighEnergy;
 			allSkillGroup [index].appointRound = appointRound;
@@ -377,7 +377,7 @@ public static class FightConsts {
 					allSkillGroup [index].num.Add (allSkillGroup [index].type, skills [index] [key]);
 					allSkillGroup [index].whichControl = key;
 					break;
-				case ReduceDnemyMiss:
+				case ReduceEnemyMiss:
 					allSkillGroup [index].type = "i_"+key;
 					allSkillGroup [index].algorithm = "-";
 					allSkillGroup [index].isBaseAdd = true;
@@ -465,7 +465,7 @@ public static class FightConsts {
 					allSkillGroup [index].num.Add (allSkillGroup [index].type, skills [index] [key]);
 					allSkillGroup [index].whichControl = key;
 					break;
-				case AddActiviDamage:
+				case AddActivityDamage:
 					allSkillGroup [index].type = "o_"+key;
 					allSkillGroup [index].algorithm = "+";
 					allSkillGroup [index].isBaseAdd = true;
@@ -534,7 +534,7 @@ public static class FightConsts {
 				for (int i = 0; i < heroskill[sig].Length; i++){
 					AllSkill s = heroskill [sig] [i];
 					switch (pointEffect) {
-					case EnermyDeadAddSelf:
+					case EnemyDeadAddSelf:
 						if(!s.enemyDeadAdd){
 							skipThisKey = true;
 						}
@@ -965,7 +965,7 @@ public static class FightConsts {
 		Skillr.isReturnAtt = new Dictionary<int, attDescribe>();
 		Skillr.hurtActivity = new Dictionary<int, int>();
 		Skillr.healthActivity = new Dictionary<int, int>();
-		Skillr.enegyActivity = new Dictionary<int, int>();
+		Skillr.energyActivity = new Dictionary<int, int>();
 		// Iterating in reverse allows states to be removed inside the loop without skipping
 		// entries.
 		for (int i = Skillr.state.Count - 1; i >=0; i--) {
@@ -973,7 +973,7 @@ public static class FightConsts {
 			if (Skillr.state [i].type == "j") {
 				// Damage is scaled by the camp restraint factor between attacker and target before
 				// totals are summed.
-				Skillr.state [i].damage = (int)(Skillr.state [i].damage*Saver.isRestain(att.m_camp, all.First(hero => hero.GetComponent<Hero>().Activity == Skillr.state[i].activity).GetComponent<Hero>().m_camp ,1));
+				Skillr.state [i].damage = (int)(Skillr.state [i].damage*Saver.isRestrain(att.m_camp, all.First(hero => hero.GetComponent<Hero>().Activity == Skillr.state[i].activity).GetComponent<Hero>().m_camp ,1));
 			}
 
 			// Only instant effects (loop -1) are summed per position and removed; lasting states
@@ -982,10 +982,10 @@ public static class FightConsts {
 				continue;
 			}
 			if (Skillr.state [i].type == "m") {
-				if (!Skillr.enegyActivity.ContainsKey (Skillr.state [i].activity)) {
-					Skillr.enegyActivity.Add (Skillr.state [i].activity, Skillr.state [i].damage);
+				if (!Skillr.energyActivity.ContainsKey (Skillr.state [i].activity)) {
+					Skillr.energyActivity.Add (Skillr.state [i].activity, Skillr.state [i].damage);
 				} else {
-					Skillr.enegyActivity [Skillr.state [i].activity] += Skillr.state [i].damage;
+					Skillr.energyActivity [Skillr.state [i].activity] += Skillr.state [i].damage;
 				}
 				Skillr.state.Remove (Skillr.state [i]);
 			} else if (Skillr.state [i].type == "d") {
@@ -1019,7 +1019,7 @@ public static class FightConsts {
 				int miss = UnityEngine.Random.Range(0,100);
 				// The hit lands when a 0..99 roll exceeds target miss minus attacker hit and the
 				// camp bonus; a no-miss attack only needs a roll above 0.
-				if (miss > (noMissAttack == true?0:hero22.Miss[1] - (att.Hit[1] + (int)Saver.isRestain(att.m_camp, hero22.m_camp,2))))
+				if (miss > (noMissAttack == true?0:hero22.Miss[1] - (att.Hit[1] + (int)Saver.isRestrain(att.m_camp, hero22.m_camp,2))))
 				{
 					selfPerformDec = hero22.Hurt (Skillr.hurtActivity [aaaa], att.Sunder [1], all, selfPerformDec.isCrit);
 				} else {
@@ -1058,12 +1058,12 @@ public static class FightConsts {
 							}
 						}
 					}
-					if(selfPerSkill.enegyActivity != null){
-						foreach (int n in selfPerSkill.enegyActivity.Keys) {
-							if (Skillr.enegyActivity.ContainsKey (n)) {
-								Skillr.enegyActivity [n] += selfPerSkill.enegyActivity [n];
+					if(selfPerSkill.energyActivity != null){
+						foreach (int n in selfPerSkill.energyActivity.Keys) {
+							if (Skillr.energyActivity.ContainsKey (n)) {
+								Skillr.energyActivity [n] += selfPerSkill.energyActivity [n];
 							} else if (all.First (hero => hero.GetComponent<Hero> ().Activity == n).GetComponent<Hero> ().HP > 0) {
-								Skillr.enegyActivity.Add (n, selfPerSkill.enegyActivity [n]);
+								Skillr.energyActivity.Add (n, selfPerSkill.energyActivity [n]);
 							}
 						}
 					}

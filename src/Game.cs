@@ -120,7 +120,7 @@ public class Game : ApplicationBase<Game>
 	
     void OnLevelFinishedLoading(Scene scene, LoadSceneMode mode)
     {
-        // Makes the newly loaded scene active, which endAddictive relies on to unload the battle
+        // Makes the newly loaded scene active, which endAdditive relies on to unload the battle
         // scene.
         SceneManager.SetActiveScene(scene);
         SceneArgs args = new SceneArgs();
@@ -148,7 +148,7 @@ public class Game : ApplicationBase<Game>
         SendEvent("E_OpenLoading", args);
     }
 
-    public void LoadAddictive(int level, List<PlayHero> heros, List<List<PlayHero>> MonsterData, List<List<fAward>> reward, int custom2, int fightIndex)
+    public void LoadAdditive(int level, List<PlayHero> heros, List<List<PlayHero>> MonsterData, List<List<fAward>> reward, int custom2, int fightIndex)
     {
         // MonsterData is stored by reference and trimmed in place below, but reward is copied
         // first.
@@ -175,7 +175,7 @@ public class Game : ApplicationBase<Game>
 
     }
 
-    public void endAddictive()
+    public void endAdditive()
     {
         SceneArgs args = new SceneArgs();
         args.SceneIndex = SceneManager.GetActiveScene().buildIndex;

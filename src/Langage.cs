@@ -13,7 +13,7 @@ public class Langage : MonoBehaviour
         string content = string.Empty;
         for (int i = 0; i < keys.Length; i++)
         {
-            content = content + DataTools.GetLangAge(keys[i]);
+            content = content + DataTools.GetLanguage(keys[i]);
         }
 
         Text txt = gameObject.GetComponent<Text>();

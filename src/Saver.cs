@@ -55,7 +55,7 @@ public static class Saver
     /// the damage factor (1.3 when the attacker restrains the target, else 1), kind 2 the hit bonus (15,
     /// else 0).
     /// </summary>
-    public static double isRestain(int attCamp, int camp, int kind)
+    public static double isRestrain(int attCamp, int camp, int kind)
     {
         bool restrains = (attCamp >= 1 && attCamp <= 4 && camp == attCamp % 4 + 1) || (attCamp == 5 && camp == 6) || (attCamp == 6 && camp == 5);
         if (kind == 1)

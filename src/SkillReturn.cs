@@ -7,7 +7,7 @@ public class SkillReturn
 {
 	public Dictionary<int,int> hurtActivity;
 	public Dictionary<int,int> healthActivity ;
-	public Dictionary<int,int> enegyActivity ;
+	public Dictionary<int,int> energyActivity ;
 	public List<stateBuff> state;
 	public Dictionary<int,attDescribe> isReturnAtt ;
 }

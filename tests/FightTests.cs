@@ -58,8 +58,8 @@ public class FightTests
     [Fact]
     public void RestrainingCampAndCritMultiplyTheDamage()
     {
-        Assert.Equal(new[] { 1.3, 1.3, 1.3, 1.0, 1.0 }, new[] { Saver.isRestain(1, 2, 1), Saver.isRestain(4, 1, 1), Saver.isRestain(6, 5, 1), Saver.isRestain(2, 1, 1), Saver.isRestain(1, 3, 1) });
-        Assert.Equal(new[] { 15.0, 0.0 }, new[] { Saver.isRestain(5, 6, 2), Saver.isRestain(3, 2, 2) });
+        Assert.Equal(new[] { 1.3, 1.3, 1.3, 1.0, 1.0 }, new[] { Saver.isRestrain(1, 2, 1), Saver.isRestrain(4, 1, 1), Saver.isRestrain(6, 5, 1), Saver.isRestrain(2, 1, 1), Saver.isRestrain(1, 3, 1) });
+        Assert.Equal(new[] { 15.0, 0.0 }, new[] { Saver.isRestrain(5, 6, 2), Saver.isRestrain(3, 2, 2) });
 
         Hero att = NewHero(1, 1000, 1);
         att.Crit = new[] { 100, 100 };

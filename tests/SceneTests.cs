@@ -64,7 +64,7 @@ public class SceneTests : GameTest
         List<List<PlayHero>> lastWaves = waves.Skip(1).ToList();
         List<List<fAward>> lastRewards = rewards.Skip(1).ToList();
 
-        game.LoadAddictive(3, heroes, waves, rewards, 4, 1);
+        game.LoadAdditive(3, heroes, waves, rewards, 4, 1);
         Assert.Same(heroes, FightUtil.MyHeros);
         Assert.Equal(lastWaves, FightUtil.MonsterHeros);
         Assert.Equal(lastRewards, DataTools.reward);
@@ -74,7 +74,7 @@ public class SceneTests : GameTest
         EngineHost.RunFrame();
         Assert.Equal(3, SceneManager.GetActiveScene().buildIndex);
         ExitScene.Scenes.Clear();
-        game.endAddictive();
+        game.endAdditive();
         Assert.Equal(new[] { 3 }, ExitScene.Scenes);
         Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);
     }
