@@ -496,16 +496,16 @@ public static class FightConsts {
 	}
 		
 	//技能参数设置
-	public static SkillReturn skillSet(string skey,Hero att,List<GameObject> all2,Dictionary<string,AllSkill[]> heroskill,string pointEffect = null,List<int> hurtActivity = null, int fightLoop = 0)
+	public static SkillReturn skillSet(string skey,Hero att,List<GameObject> heroList,Dictionary<string,AllSkill[]> heroskill,string pointEffect = null,List<int> hurtActivity = null, int fightLoop = 0)
 	{
 		SkillReturn Skillr = new SkillReturn();
 		List<GameObject> all = null;
 		Dictionary<string,AllSkill> findOne = new Dictionary<string, AllSkill> ();
 		bool noMissAttack = false;
-		if (all2 != null) {
+		if (heroList != null) {
 			// Heroes are ordered by Activity so that First() calls and target lists follow
 			// position order.
-			all = all2.OrderBy(hero => hero.GetComponent<Hero>().Activity).ToList();
+			all = heroList.OrderBy(hero => hero.GetComponent<Hero>().Activity).ToList();
 		} else {
 			// Without a hero list the attacker alone stands in it, so its effects on itself resolve.
 			all = new List<GameObject> { att.gameObject };
@@ -515,24 +515,24 @@ public static class FightConsts {
 		string[] keys = skey.Split ('|');
 		bool renewCtl = false;
 		foreach (string selectS in heroskill.Keys) {
-			string sig = null;
+			string skillName = null;
 			bool skipThisKey = false;
-			int indexx = 0;
+			int keyIndex = 0;
 			for(int m = 0;m<keys.Length;m++){
 				// The first listed key that is a substring of the skill name selects that skill; a
 				// null skill array ends the whole call early.
 				if (selectS.Contains (keys [m])) {
-					indexx = m;
-					sig = selectS;
+					keyIndex = m;
+					skillName = selectS;
 					break;
 				}
 			}
-			if (sig != null) {
-				if (heroskill [sig] == null) {
+			if (skillName != null) {
+				if (heroskill [skillName] == null) {
 					return Skillr;
 				}
-				for (int i = 0; i < heroskill[sig].Length; i++){
-					AllSkill s = heroskill [sig] [i];
+				for (int i = 0; i < heroskill[skillName].Length; i++){
+					AllSkill s = heroskill [skillName] [i];
 					switch (pointEffect) {
 					case EnemyDeadAddSelf:
 						if(!s.enemyDeadAdd){
@@ -578,13 +578,13 @@ public static class FightConsts {
 						return Skillr;
 					}else if (s.createNum > 0) {
 						s.createNum -- ;
-						findOne.Add (sig + "+" + i, s);
+						findOne.Add (skillName + "+" + i, s);
 					}
 
 					List<GameObject> other = new List<GameObject>();
 
 					List<int> actArr = new List<int>();
-					List<int> hurtKiind = new List<int>();
+					List<int> targets = new List<int>();
 					if (s.myself) {
 						// Positions below 7 are one side and 7 and up the other; a living hero is
 						// one with HP above 0.
@@ -680,7 +680,6 @@ public static class FightConsts {
 						// Highest HP first, since the pick below takes actArr from the end.
 						List<GameObject> sortHero = other.OrderByDescending(hero => hero.GetComponent<Hero>().HP).ToList();
 						for (int k = 0; k<sortHero.Count;k++){
-							int hp =sortHero[k].GetComponent<Hero>().HP;
 							actArr.Add(sortHero[k].GetComponent<Hero>().Activity);
 						}
 					} else {
@@ -704,14 +703,13 @@ public static class FightConsts {
 								// take a random remaining candidate; each pick is removed so no
 								// target is picked twice.
 								if (s.firstHp) {
-									int actt = actArr[m];
-									hurtKiind.Add(actt);
-									actArr.Remove(actt);
+									int picked = actArr[m];
+									targets.Add(picked);
+									actArr.Remove(picked);
 								} else {
-									int random = 0;
-									random = UnityEngine.Random.Range(0,actArr.Count);
+									int random = UnityEngine.Random.Range(0,actArr.Count);
 									appAct = actArr[random];
-									hurtKiind.Add(appAct);
+									targets.Add(appAct);
 									actArr.Remove(appAct);
 								}
 								kill --;
@@ -725,17 +723,17 @@ public static class FightConsts {
 						// in hurtId.
 						if (!hurtId.ContainsKey(s.myself)) {
 							if (s.myself) {
-								hurtKiind.Add(att.Activity);
+								targets.Add(att.Activity);
 							} else if (hurtActivity != null) {
 								for (int h = 0; h < hurtActivity.Count; h++) {
 									Hero otherHero = all.First(hero => hero.GetComponent<Hero>().Activity == hurtActivity[h]).GetComponent<Hero>();
 									if (otherHero.HP > 0) {
-										hurtKiind.Add (otherHero.Activity);
+										targets.Add (otherHero.Activity);
 									}
 								}
 								// If every listed target is dead, this effect is skipped and no
 								// state is recorded for it.
-								if (hurtKiind.Count == 0) {
+								if (targets.Count == 0) {
 									continue;
 								}
 							} else {
@@ -749,7 +747,7 @@ public static class FightConsts {
 										}
 									}
 									if (number >0) {
-										hurtKiind.Add(all.First(hero => hero.GetComponent<Hero>().Activity > 6 && hero.GetComponent<Hero>().HP > 0).GetComponent<Hero>().Activity);
+										targets.Add(all.First(hero => hero.GetComponent<Hero>().Activity > 6 && hero.GetComponent<Hero>().HP > 0).GetComponent<Hero>().Activity);
 									}
 								} else {
 									int number = 0;
@@ -759,7 +757,7 @@ public static class FightConsts {
 										}
 									}
 									if (number >0) {
-										hurtKiind.Add(all.First(hero => hero.GetComponent<Hero>().Activity < 7 && hero.GetComponent<Hero>().HP > 0).GetComponent<Hero>().Activity);
+										targets.Add(all.First(hero => hero.GetComponent<Hero>().Activity < 7 && hero.GetComponent<Hero>().HP > 0).GetComponent<Hero>().Activity);
 									}
 								}
 							}
@@ -769,16 +767,16 @@ public static class FightConsts {
 					if (hurtId.ContainsKey(s.myself)) {
 						// Only a "skill" key lets a later effect replace the stored target list;
 						// an empty pick falls back to the stored one.
-						if(hurtId[s.myself] != hurtKiind && keys[indexx] == "skill"){
-							if(hurtKiind.Count == 0){
-								hurtKiind = hurtId[s.myself];
+						if(hurtId[s.myself] != targets && keys[keyIndex] == "skill"){
+							if(targets.Count == 0){
+								targets = hurtId[s.myself];
 							}else{
-								hurtId[s.myself] = hurtKiind;
+								hurtId[s.myself] = targets;
 							}
 						}
 						
 					}else{
-						hurtId.Add(s.myself,hurtKiind);
+						hurtId.Add(s.myself,targets);
 					}
 
 					if (s.type != null) {
@@ -877,18 +875,18 @@ public static class FightConsts {
 
 		//替换英雄剩余的技能状态
 		foreach (string key in findOne.Keys) {
-			string[] skies = key.Split ('+');
-			AllSkill[] skillgg = heroskill [skies [0]];
-			int ress = int.Parse (skies [1]);
-			skillgg[ress] = findOne [key];
-			heroskill.Remove (skies[0]);
-			heroskill.Add (skies [0], skillgg);
+			string[] keyParts = key.Split ('+');
+			AllSkill[] groupSkills = heroskill [keyParts [0]];
+			int groupIndex = int.Parse (keyParts [1]);
+			groupSkills[groupIndex] = findOne [key];
+			heroskill.Remove (keyParts[0]);
+			heroskill.Add (keyParts [0], groupSkills);
 			att.m_passiveskill = heroskill;
 		}
 
 		// Without a hero list only the state buffs are returned; no damage, healing or energy is
 		// resolved.
-		if (all2 == null) {
+		if (heroList == null) {
 			return Skillr;
 		}
 
@@ -915,11 +913,11 @@ public static class FightConsts {
 						}
 					}
 					if (number >0) {
-						stateBuff attrrr = new stateBuff ();
-						attrrr.activity = (all.First(hero => hero.GetComponent<Hero>().Activity > 6 && hero.GetComponent<Hero>().HP > 0).GetComponent<Hero>().Activity);
-						attrrr.damage = att.Attract [1];
-						attrrr.type = "j";
-						Skillr.state.Add (attrrr);
+						stateBuff basicAttack = new stateBuff ();
+						basicAttack.activity = (all.First(hero => hero.GetComponent<Hero>().Activity > 6 && hero.GetComponent<Hero>().HP > 0).GetComponent<Hero>().Activity);
+						basicAttack.damage = att.Attract [1];
+						basicAttack.type = "j";
+						Skillr.state.Add (basicAttack);
 					}
 				} else {
 					int number = 0;
@@ -929,34 +927,34 @@ public static class FightConsts {
 						}
 					}
 					if (number >0) {
-						stateBuff atts = new stateBuff ();
-						atts.activity = (all.First(hero => hero.GetComponent<Hero>().Activity < 7 && hero.GetComponent<Hero>().HP > 0).GetComponent<Hero>().Activity);
-						atts.damage = att.Attract [1];
-						atts.type = "j";
-						Skillr.state.Add (atts);
+						stateBuff basicAttack = new stateBuff ();
+						basicAttack.activity = (all.First(hero => hero.GetComponent<Hero>().Activity < 7 && hero.GetComponent<Hero>().HP > 0).GetComponent<Hero>().Activity);
+						basicAttack.damage = att.Attract [1];
+						basicAttack.type = "j";
+						Skillr.state.Add (basicAttack);
 					}
 				}
 			}
 		} else if (hurtId.Count != 0 && att != null && !canAllAttract) {
 			if (skey.Contains ("A")) {
-				foreach (bool aa in hurtId.Keys) {
-					if (!aa) {
-						for (int i = 0; i < hurtId[aa].Count; i++) {
-							stateBuff atds = new stateBuff ();
-							atds.activity = (hurtId [aa] [i]);
-							atds.damage = att.Attract [1];
-							atds.type = "j";
-							Skillr.state.Add (atds);
+				foreach (bool isSelf in hurtId.Keys) {
+					if (!isSelf) {
+						for (int i = 0; i < hurtId[isSelf].Count; i++) {
+							stateBuff basicAttack = new stateBuff ();
+							basicAttack.activity = (hurtId [isSelf] [i]);
+							basicAttack.damage = att.Attract [1];
+							basicAttack.type = "j";
+							Skillr.state.Add (basicAttack);
 						}
 					} else {
 						// For a self effect, the attack target is the first hero at or above the
 						// opposing side's lowest position, whether alive or dead.
 						int attId = att.GetComponent<Hero>().Activity > 6?1:7;
-						stateBuff atsss = new stateBuff ();
-						atsss.activity = (all.First(hero => hero.GetComponent<Hero>().Activity >= attId).GetComponent<Hero>().Activity);
-						atsss.damage = att.Attract [1];
-						atsss.type = "j";
-						Skillr.state.Add (atsss);
+						stateBuff basicAttack = new stateBuff ();
+						basicAttack.activity = (all.First(hero => hero.GetComponent<Hero>().Activity >= attId).GetComponent<Hero>().Activity);
+						basicAttack.damage = att.Attract [1];
+						basicAttack.type = "j";
+						Skillr.state.Add (basicAttack);
 					}
 				}
 
@@ -1006,29 +1004,29 @@ public static class FightConsts {
 			}
 		}
 		for (int m = 0; m < all.Count; m++) {
-			int aaaa = all [m].GetComponent<Hero> ().Activity;
-			if (Skillr.hurtActivity.ContainsKey (aaaa)) {
+			int activity = all [m].GetComponent<Hero> ().Activity;
+			if (Skillr.hurtActivity.ContainsKey (activity)) {
 				attDescribe selfPerformDec = new attDescribe ();
-				Hero hero22 = all.First (hero => hero.GetComponent<Hero> ().Activity == aaaa).GetComponent<Hero>();
+				Hero target = all.First (hero => hero.GetComponent<Hero> ().Activity == activity).GetComponent<Hero>();
 				// On a crit, damage is raised by half plus the attacker's crit-damage percent; for
 				// example, 100 with CritDamage 50 gives 100 + 100 = 200.
 				if (UnityEngine.Random.Range (0, 100) <= att.Crit [1]) {
 					selfPerformDec.isCrit = true;
-					Skillr.hurtActivity [aaaa] += (int)(Skillr.hurtActivity[aaaa] * (0.5 + att.CritDamage[1]/100.0));
+					Skillr.hurtActivity [activity] += (int)(Skillr.hurtActivity[activity] * (0.5 + att.CritDamage[1]/100.0));
 				}
 				int miss = UnityEngine.Random.Range(0,100);
 				// The hit lands when a 0..99 roll exceeds target miss minus attacker hit and the
 				// camp bonus; a no-miss attack only needs a roll above 0.
-				if (miss > (noMissAttack == true?0:hero22.Miss[1] - (att.Hit[1] + (int)Saver.isRestrain(att.m_camp, hero22.m_camp,2))))
+				if (miss > (noMissAttack?0:target.Miss[1] - (att.Hit[1] + (int)Saver.isRestrain(att.m_camp, target.m_camp,2))))
 				{
-					selfPerformDec = hero22.Hurt (Skillr.hurtActivity [aaaa], att.Sunder [1], all, selfPerformDec.isCrit);
+					selfPerformDec = target.Hurt (Skillr.hurtActivity [activity], att.Sunder [1], all, selfPerformDec.isCrit);
 				} else {
 					// A miss still calls Hurt with 0 so on-hit reactions resolve, and it marks the
 					// attacker for the "enemy missed" trigger.
-					selfPerformDec = hero22.Hurt (0, att.Sunder [1], all, selfPerformDec.isCrit);
+					selfPerformDec = target.Hurt (0, att.Sunder [1], all, selfPerformDec.isCrit);
 					att.attMiss = true;
 				}
-				Skillr.isReturnAtt.Add (aaaa, selfPerformDec);
+				Skillr.isReturnAtt.Add (activity, selfPerformDec);
 				// Reactions returned by Hurt are applied to the matching heroes and merged into
 				// this result; new damage or energy is added only for living positions.
 				SkillReturn selfPerSkill = selfPerformDec.skillr;
