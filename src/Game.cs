@@ -220,13 +220,13 @@ public class Game : ApplicationBase<Game>
             {
                 if (!ids[i].Equals(string.Empty) && !ids[i].Equals("0"))
                 {
-                    long stidyTime = Convert.ToInt64(PlayerPrefs.GetString("SchStartTime_" + ids[i], "0"));
-                    long dwonTime = Singleton<Game>.Instance.ResourcesTime.GameResourcesTime - stidyTime;
+                    long studyStartTime = Convert.ToInt64(PlayerPrefs.GetString("SchStartTime_" + ids[i], "0"));
+                    long elapsedTime = Singleton<Game>.Instance.ResourcesTime.GameResourcesTime - studyStartTime;
                     CollegeInfo info = StaticData.CollegeInfo[int.Parse(ids[i])];
 
                     // The study duration is picked by the college's current level.
                     long time = Saver.GetCollegeTime(info.StudyTime[Singleton<Game>.Instance.Create.SQLCollege[info.id].lv]);
-                    long remainTime = (time - dwonTime);
+                    long remainTime = (time - elapsedTime);
                     // On completion the id is removed from the list; for example, "3_7" finishing
                     // 3 becomes "7".
                     if (remainTime <= 0)
@@ -304,12 +304,10 @@ public class Game : ApplicationBase<Game>
     {
         if (!endTime.Equals(string.Empty) || endTime != string.Empty)
         {
-            string time = endTime;
-            time = Convert.ToDateTime(time).ToString("yyyy-MM-dd HH:mm:ss");
+            string time = Convert.ToDateTime(endTime).ToString("yyyy-MM-dd HH:mm:ss");
             System.DateTime timeStamp = new DateTime(1970, 1, 1, 0, 0, 0, 0);
             TimeSpan toNow = Convert.ToDateTime(time).ToUniversalTime() - timeStamp;
-            long TimeP = Convert.ToInt64(toNow.TotalSeconds);
-            return TimeP;
+            return Convert.ToInt64(toNow.TotalSeconds);
         }
         else
         {
