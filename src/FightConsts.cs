@@ -601,7 +601,7 @@ public static class FightConsts {
 								}
 							}
 						}
-					} else if (all != null) {
+					} else {
 						if(att.GetComponent<Hero>().Activity >= 7){
 							for (int m = 0; m < all.Count; m++) {
 								if(all[m].GetComponent<Hero>().Activity < 7 && all[m].GetComponent<Hero>().HP >0){
